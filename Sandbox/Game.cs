@@ -98,7 +98,10 @@ namespace Sandbox
                 screen.Append(FormattableString.Invariant(
                     $"  {unit.属性_名字} 阵营{unit.判断_阵营} HP {unit.抗性_生命值:0.#}/{unit.抗性_生命值上限:0.#} ({p.x:0.0}, {p.y:0.0}) {unit.Data_Arm.animation.lastAnimationName} {(HealthBarShown(unit) ? "血条" : "")}\n"));
             }
-            return screen.ToString();
+            var things = Object.FindObjectsOfType<Transform>()
+                .Where(t => t.parent == null && t.gameObject.name.EndsWith("(Clone)") && !t.GetComponent<Data_单位主属性>() && !t.GetComponent<Data_伤害文字>())
+                .GroupBy(t => t.gameObject.name.Replace("(Clone)", ""));
+            return screen.Append("物体:").AppendJoin("", things.Select(g => $" {g.Key}×{g.Count()}")).Append('\n').ToString();
         }
 
         static bool HealthBarShown(Data_单位主属性 unit)
