@@ -27,7 +27,6 @@ namespace UnityEngine
 
         public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
         public static Vector2 Lerp(Vector2 a, Vector2 b, float t) => a + (b - a) * Mathf.Clamp01(t);
-        public override string ToString() => $"({x:0.0}, {y:0.0})";
     }
 
     public struct Vector3
@@ -44,7 +43,6 @@ namespace UnityEngine
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-        public override string ToString() => $"({x:0.0}, {y:0.0})";
     }
 
     public struct Quaternion
@@ -62,13 +60,13 @@ namespace UnityEngine
             t = Mathf.Clamp01(t);
             return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
         }
-        public override string ToString() => $"({r:0.0#}, {g:0.0#}, {b:0.0#}, {a:0.0#})";
+        public override string ToString() => FormattableString.Invariant($"({r:0.0#}, {g:0.0#}, {b:0.0#}, {a:0.0#})");
     }
 
     public static class Mathf
     {
         public static float Abs(float f) => Math.Abs(f);
-        public static float Clamp01(float t) => t < 0 ? 0 : t > 1 ? 1 : t;
+        internal static float Clamp01(float t) => t < 0 ? 0 : t > 1 ? 1 : t;
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     }
 

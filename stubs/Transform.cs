@@ -34,7 +34,7 @@ namespace UnityEngine
             set => localPosition = parent == null ? value : parent.InverseTransformPoint(value);
         }
 
-        public Vector3 lossyScale => parent == null ? localScale : Scale(parent.lossyScale, localScale);
+        internal Vector3 lossyScale => parent == null ? localScale : Scale(parent.lossyScale, localScale);
 
         float worldAngle => angle + (parent == null ? 0 : parent.worldAngle);
 
@@ -53,13 +53,13 @@ namespace UnityEngine
         public void Translate(Vector3 translation, Space relativeTo = Space.Self)
             => position += relativeTo == Space.World ? translation : Turn(translation, worldAngle);
 
-        public Vector3 TransformPoint(Vector3 p)
+        internal Vector3 TransformPoint(Vector3 p)
         {
             Vector3 q = localPosition + Turn(Scale(localScale, p), angle);
             return parent == null ? q : parent.TransformPoint(q);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 p)
+        Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 q = Turn((parent == null ? p : parent.InverseTransformPoint(p)) - localPosition, -angle);
             return new Vector3(Divide(q.x, localScale.x), Divide(q.y, localScale.y), Divide(q.z, localScale.z));

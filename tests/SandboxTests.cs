@@ -163,5 +163,19 @@ namespace Tests
             game.Run(0.02f);
             Assert.Equal(8, GameObject.FindGameObjectsWithTag("音效").Count(s => s.GetComponent<AudioSource>().clip == clip));
         }
+    
+        [Fact]
+        public void KnockbackPushesAUnitAlongTheHitButNotIntoTheGround()
+        {
+            Data_单位主属性 unit = Place("巨型陆龟");
+            unit.状态_无法移动 = true;
+            game.Command("start");
+            Vector3 before = unit.transform.position;
+            输出.输出_伤害(unit.gameObject, null, 1, 40, new Vector2(0.6f, -0.8f), 伤害_属性类型.物理, 伤害_弹药类型.近战);
+            game.Run(1);
+            Assert.True(unit.transform.position.x > before.x + 0.5f);
+            Assert.Equal(before.y, unit.transform.position.y, 2);
+            Assert.True(unit.移动_击退力.magnitude < 0.01f);
+        }
     }
 }

@@ -42,6 +42,8 @@ namespace Tests
             return condition();
         }
 
+        static GameObject Prefab(string name) => Prefabs.units.Find(u => u.name == name);
+
         static string Playing(Data_单位主属性 unit) => unit.Data_Arm.animation.lastAnimationName;
 
         static bool Heard(string clip) => AudioSource.played.Any(s => s.clip.name == clip);
@@ -141,6 +143,7 @@ namespace Tests
             Assert.True(Exists("狂暴(Clone)") && Heard("克苏鲁之眼_吼叫"));
             Assert.Equal((0f, 50f, 12f), (eye.抗性_护甲, eye.攻击_伤害, eye.移动_速度));
 
+            Assert.Empty(Object.FindObjectsOfType<Data_残影>());
             eye.抗性_生命值 = eye.抗性_生命值上限 * 0.2f;
             Data_残影 afterimage = null;
             Assert.True(RunUntil(() => (afterimage = Object.FindObjectsOfType<Data_残影>().FirstOrDefault()) != null, 5));
@@ -197,6 +200,67 @@ namespace Tests
             Assert.True(RunUntil(() => ai.目标_目标组.Contains(enemy), 10));
             Assert.True(RunUntil(() => hp - enemy.抗性_生命值 > 1000, 5));
             Assert.InRange(hp - enemy.抗性_生命值, 1200 * 5 * 0.8f - 1, 1200 * 5 * 1.2f);
+        }
+    
+        [Fact]
+        public void TheSlimeHopsAwayFromAStrongerEnemyNearby()
+        {
+            var (slime, enemy) = Fight("史莱姆", "史莱姆", 1, ex: 808);
+            enemy.状态_无法移动 = true;
+            enemy.攻击_伤害 = 50;
+            Assert.True(RunUntil(() => slime.动画_当前动画 == "walk", 2));
+            Assert.Equal(-1, slime.移动_当前方向);
+        }
+
+        [Fact]
+        public void TheSpikySlimeHopsAtAnEnemyBeyondFiveInsteadOfShooting()
+        {
+            var (slime, enemy) = Fight("尖刺史莱姆", "史莱姆", 1, ex: 1284);
+            enemy.状态_无法移动 = true;
+            float x = slime.transform.position.x;
+            Assert.False(RunUntil(() => Object.FindObjectsOfType<Data_子弹主属性>().Length > 0, 1.5f));
+            Assert.True(slime.transform.position.x > x + 1);
+        }
+
+        [Fact]
+        public void ASpikeThatMeetsAWallIsGone()
+        {
+            game.Command("start");
+            GameObject spike = Object.Instantiate(Prefab("尖刺史莱姆").GetComponent<AI_尖刺史莱姆>().物体_子弹, new Vector3(14.8f, 5), Quaternion.identity);
+            var data = spike.GetComponent<Data_子弹主属性>();
+            data.抗性_生命值 = 1;
+            data.移动_子弹移动 = new Vector2(10, 0);
+            data.移动_重力影响 = false;
+            Assert.True(RunUntil(() => spike == null, 0.2f));
+            Assert.True(spike.transform.position.y > 4);
+        }
+
+        [Fact]
+        public void TheBirdPunishesTheOwnerOfASpikeAndWhilePunishingTakesATwentiethAndNoKnockback()
+        {
+            var (bird, slime) = Fight("惩戒鸟", "尖刺史莱姆", 1, uy: 400, ex: 1700);
+            GameObject spike = Object.Instantiate(slime.GetComponent<AI_尖刺史莱姆>().物体_子弹, bird.transform.position, Quaternion.identity);
+            spike.GetComponent<Data_子弹主属性>().Data_主人 = slime;
+            输出.输出_伤害(bird.gameObject, spike, 2, 0, Vector2.zero, 伤害_属性类型.物理, 伤害_弹药类型.射击);
+            Assert.Contains(slime, bird.GetComponent<AI_惩戒鸟>().目标_目标组);
+
+            Assert.True(RunUntil(() => bird.状态_惩戒鸟攻击, 0.5f));
+            float hp = bird.抗性_生命值;
+            Engine.Step();
+            输出.输出_伤害(bird.gameObject, slime.gameObject, 100, 10, Vector2.zero, 伤害_属性类型.物理, 伤害_弹药类型.近战);
+            Assert.Equal(5, hp - bird.抗性_生命值, 3);
+            Assert.Equal(Vector2.zero, bird.移动_击退力);
+        }
+
+        [Fact]
+        public void TheServantSteersOnFromThePushItWasSummonedWith()
+        {
+            game.Command("start");
+            Object.FindObjectsOfType<Data_刷怪器>()[0].数量 = 0;
+            var servant = Object.Instantiate(Prefab("克苏鲁之仆"), new Vector3(0, 5), Quaternion.identity).GetComponent<Data_单位主属性>();
+            servant.移动_移动力 = new Vector2(0, 0.1f);
+            Engine.Step();
+            Assert.True(servant.transform.position.y > 5.15f);
         }
     }
 }
