@@ -163,7 +163,7 @@ namespace Tests
             game.Run(0.02f);
             Assert.Equal(8, GameObject.FindGameObjectsWithTag("音效").Count(s => s.GetComponent<AudioSource>().clip == clip));
         }
-    
+
         [Fact]
         public void KnockbackPushesAUnitAlongTheHitButNotIntoTheGround()
         {

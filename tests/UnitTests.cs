@@ -75,7 +75,7 @@ namespace Tests
             Assert.True(slime == null);
             Assert.True(Exists("死亡(Clone)") && Heard("史莱姆_死亡"));
         }
-    
+
         [Fact]
         public void J11_TheSpikySlimeShootsFourSpikesThatHurtTheEnemyOrVanishOnTheGround()
         {
@@ -97,7 +97,7 @@ namespace Tests
             }, 5));
             Assert.True(enemy.抗性_生命值 < 1000 && Heard("尖刺_攻击"));
         }
-    
+
         [Fact]
         public void J12_TheKingShedsSlimesAndShrinksCastsUnderAHighTargetDropsItsCrownAndDies()
         {
@@ -121,7 +121,7 @@ namespace Tests
             Engine.Step();
             Assert.True(king == null && Exists("死亡(Clone)") && Heard("史莱姆之王_死亡"));
         }
-    
+
         [Fact]
         public void J13_TheEyeSummonsServantsDashesEnragesAtHalfAndLeavesAfterimagesBelowAQuarter()
         {
@@ -152,7 +152,7 @@ namespace Tests
             Assert.True(faded.a < 0.3f);
             Assert.True(RunUntil(() => afterimage == null, 1.1f));
         }
-    
+
         [Fact]
         public void J14_TheServantFliesToTheNearestEnemyAndHurtsIt()
         {
@@ -201,7 +201,7 @@ namespace Tests
             Assert.True(RunUntil(() => hp - enemy.抗性_生命值 > 1000, 5));
             Assert.InRange(hp - enemy.抗性_生命值, 1200 * 5 * 0.8f - 1, 1200 * 5 * 1.2f);
         }
-    
+
         [Fact]
         public void TheSlimeHopsAwayFromAStrongerEnemyNearby()
         {
