@@ -38,11 +38,10 @@ namespace Sandbox
             {
                 case null:
                     return "";
-                case "press" when w.Length == 2 && Find<UI_沙盒卡牌>(w[1]) != null:
-                    Find<UI_沙盒卡牌>(w[1]).事件_按下();
+                case "press" when w.Length == 2 && Find<UI_沙盒卡牌>(w[1]) is UI_沙盒卡牌 card:
+                    card.事件_按下();
                     break;
-                case "toggle" when w.Length == 2 && Find<Toggle>(w[1]) != null:
-                    Toggle toggle = Find<Toggle>(w[1]);
+                case "toggle" when w.Length == 2 && Find<Toggle>(w[1]) is Toggle toggle:
                     toggle.isOn = !toggle.isOn;
                     ui.事件_沙盒选项(toggle);
                     break;
