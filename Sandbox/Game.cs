@@ -45,15 +45,15 @@ namespace Sandbox
                     toggle.isOn = !toggle.isOn;
                     ui.事件_沙盒选项(toggle);
                     break;
-                case "click" when w.Length == 3:
-                    Input.mousePosition = new Vector3(Number(w[1]), Number(w[2]));
+                case "click" when w.Length == 3 && Number(w[1]) is float x && Number(w[2]) is float y:
+                    Input.mousePosition = new Vector3(x, y);
                     ui.事件_放置单位();
                     break;
                 case "start":
                     ui.事件_开始暂停(Find<Text>("开始暂停"));
                     break;
-                case "run" when w.Length == 2:
-                    return Run(Number(w[1]));
+                case "run" when w.Length == 2 && Number(w[1]) is float seconds:
+                    return Run(seconds);
                 case "reset":
                     ui.事件_初始化();
                     break;
@@ -115,6 +115,6 @@ namespace Sandbox
 
         public static T Find<T>(string name) where T : Component => Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.name == name);
 
-        static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+        static float? Number(string s) => float.TryParse(s, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out float f) ? f : null;
     }
 }

@@ -96,6 +96,10 @@ namespace Tests
                 return spikes.Any(s => s == null && s.抗性_生命值 == 0) && spikes.Any(s => s == null && s.抗性_生命值 == 1);
             }, 5));
             Assert.True(enemy.抗性_生命值 < 1000 && Heard("尖刺_攻击"));
+
+            Assert.True(RunUntil(() => Playing(slime) == "attack0", 1));
+            Assert.True(RunUntil(() => Playing(slime) == "stand0", 1));
+            Assert.True(RunUntil(() => Playing(slime) == "attack0", 1));
         }
 
         [Fact]
@@ -127,8 +131,11 @@ namespace Tests
         {
             var (eye, enemy) = Fight("克苏鲁之眼", "巨型陆龟", 1, uy: 700);
             enemy.抗性_生命值上限 = enemy.抗性_生命值 = 100000;
+            game.Command("click 1700 216");
+            Object.FindObjectsOfType<Data_单位主属性>()[2].状态_无法移动 = true;
             AI_克苏鲁之眼 ai = eye.GetComponent<AI_克苏鲁之眼>();
             Assert.True(RunUntil(() => Object.FindObjectsOfType<AI_克苏鲁之仆>().Length >= 2, 3));
+            Assert.Same(enemy, eye.判断_当前目标);
             Assert.All(Object.FindObjectsOfType<AI_克苏鲁之仆>(), s => Assert.Equal(1, s.Data_主属性.判断_阵营));
             Assert.True(RunUntil(() => ai.状态_状态机 == AI_克苏鲁之眼.状态机.冲刺, 11));
             Assert.True(RunUntil(() => ai.状态_冲刺中, 5));

@@ -252,12 +252,12 @@ public class AI_惩戒鸟 : MonoBehaviour
             if (Data_主属性.移动_当前方向 > 0)
             {
                 自己目标 = Data_主属性.判断_当前目标.transform.position + new Vector3(-1 - Data_主属性.判断_当前目标.判断_身长, 1, 0);
-                检测目标 = data.transform.position + new Vector3(-1 - Data_主属性.判断_当前目标.判断_身长, 1, 0);
+                检测目标 = data.transform.position + new Vector3(-1 - data.判断_身长, 1, 0);
             }
             else
             {
                 自己目标 = Data_主属性.判断_当前目标.transform.position + new Vector3(1 + Data_主属性.判断_当前目标.判断_身长, 1, 0);
-                检测目标 = data.transform.position + new Vector3(1 + Data_主属性.判断_当前目标.判断_身长, 1, 0);
+                检测目标 = data.transform.position + new Vector3(1 + data.判断_身长, 1, 0);
             }
 
             if (Vector3.Distance(transform.position, 检测目标) * data.属性_尺寸 < Vector2.Distance(transform.position, 自己目标) * Data_主属性.判断_当前目标.属性_尺寸)

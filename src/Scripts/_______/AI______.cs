@@ -112,6 +112,11 @@ public class AI_尖刺史莱姆 : MonoBehaviour
             属性_跳跃间隔 += Time.deltaTime * Data_主属性.状态_全局动画 * Data_主属性.状态_攻击动画 * Manager_游戏管理器.GetManager.游戏属性_游戏速度;
         }
 
+        if (属性_射击间隔 < 属性_射击间隔上限)
+        {
+            属性_射击间隔 += Time.deltaTime * Data_主属性.状态_全局动画 * Data_主属性.状态_攻击动画 * Manager_游戏管理器.GetManager.游戏属性_游戏速度;
+        }
+
         //目标状况逻辑
 
         if (Data_主属性.判断_当前目标 != null && !判断_目标判断(Data_主属性.判断_当前目标))
@@ -276,7 +281,7 @@ public class AI_尖刺史莱姆 : MonoBehaviour
             return false;
         }
 
-        if (data.无法检测_真实 || data.无法检测_隐形 || data.无法检测_近战)
+        if (data.无法检测_真实 || data.无法检测_隐形 || data.无法检测_远程)
         {
             //状态检测
             return false;
@@ -353,7 +358,7 @@ public class AI_尖刺史莱姆 : MonoBehaviour
 
                 break;
             case "ATTACK":
-                Data_主属性.攻击_间隔 = 0;
+                属性_射击间隔 = 0;
                 输出.输出_音效(音效_射击[UnityEngine.Random.Range(0, 音效_射击.Count)]);
 
                 for (int i = 0; i < 2; i++)

@@ -364,7 +364,7 @@ public class AI_克苏鲁之眼 : MonoBehaviour
         {
             return false;
         }
-        if (Data_主属性.判断_当前目标 != null && data != Data_主属性.判断_当前目标 && Vector2.Distance(transform.position, data.transform.position) * data.属性_尺寸 < Vector2.Distance(transform.position, Data_主属性.判断_当前目标.transform.position) * Data_主属性.判断_当前目标.属性_尺寸)
+        if (Data_主属性.判断_当前目标 != null && data != Data_主属性.判断_当前目标 && Vector2.Distance(transform.position, data.transform.position) * data.属性_尺寸 >= Vector2.Distance(transform.position, Data_主属性.判断_当前目标.transform.position) * Data_主属性.判断_当前目标.属性_尺寸)
         {
             return false;
         }
