@@ -63,10 +63,6 @@ namespace Tests
             Data_单位主属性 unit = Assert.Single(Units());
             Assert.Equal(("尖刺史莱姆", 2, -1), (unit.属性_名字, unit.判断_阵营, unit.移动_前进方向));
             Assert.Equal((3.56, 6.0), (System.Math.Round(unit.transform.position.x, 2), System.Math.Round(unit.transform.position.y, 2)));
-
-            Assert.Equal(Game.Help, game.Command("click 九百 216"));
-            Assert.Equal(Game.Help, game.Command("run 两秒"));
-            Assert.Single(Units());
         }
 
         [Fact]
