@@ -23,14 +23,14 @@ public class AI_巨型陆龟 : MonoBehaviour
     public GameObject 物体_死亡;
     void Start()
     {
-        Manager_游戏管理器 M = Manager_游戏管理器.GetManager;
-        if (M != null)
+        Manager_游戏管理器 manager = Manager_游戏管理器.GetManager;
+        if (manager != null)
         {
-            InvokeRepeating("更新_目标集判断", M.检测单位_时间点, M.检测单位_时间间隔);
-            M.检测单位_时间点 += Time.deltaTime;
-            if (M.检测单位_时间点 > M.检测单位_时间上限)
+            InvokeRepeating("更新_目标集判断", manager.检测单位_时间点, manager.检测单位_时间间隔);
+            manager.检测单位_时间点 += Time.deltaTime;
+            if (manager.检测单位_时间点 > manager.检测单位_时间上限)
             {
-                M.检测单位_时间点 = 0;
+                manager.检测单位_时间点 = 0;
             }
         }
         Data_主属性.动画_当前动画 = "stand";
@@ -50,9 +50,9 @@ public class AI_巨型陆龟 : MonoBehaviour
         if (Data_主属性.抗性_生命值 <= 0)
         {
             //死
-            GameObject C = Instantiate(物体_死亡, transform.position + new Vector3(0, 1, 0), Quaternion.identity);
+            GameObject CloneItem = Instantiate(物体_死亡, transform.position + new Vector3(0, 1, 0), Quaternion.identity);
             输出.输出_音效(音效_死亡[Random.Range(0, 音效_死亡.Count)]);
-            Destroy(C, 5);
+            Destroy(CloneItem, 5);
             Destroy(gameObject);
         }
     }
@@ -201,9 +201,8 @@ public class AI_巨型陆龟 : MonoBehaviour
     }
     public void 更新_目标集判断()
     {
-        int
-        i; List<Data_单位主属性> 目标 = Manager_游戏管理器.GetManager.单位集_总单位集;
-        for (i = 0; i < 目标.Count; i++)
+        List<Data_单位主属性> 目标 = Manager_游戏管理器.GetManager.单位集_总单位集;
+        for (int i = 0; i < 目标.Count; i++)
         {
             if (目标[i] != null && 判断_目标判断(目标[i]))
             {
@@ -291,9 +290,9 @@ public class AI_巨型陆龟 : MonoBehaviour
                 速度_当前速度 = 5;
                 if (Data_主属性.判断_当前目标 != null)
                 {
-                    float 跳 = Mathf.Abs(transform.position.x - Data_主属性.判断_当前目标.transform.position.x);
-                    速度_当前速度 = 5 + 跳 * 0.3f;
-                    Data_主属性.移动_Y移动 = (跳 + (Data_主属性.判断_当前目标.transform.position.y - transform.position.y) * 0.5f) / 速度_当前速度 * (Data_主属性.移动_重力 / 2) * Random.Range(0.9f, 1.1f);
+                    float distance = Mathf.Abs(transform.position.x - Data_主属性.判断_当前目标.transform.position.x);
+                    速度_当前速度 = 5 + distance * 0.3f;
+                    Data_主属性.移动_Y移动 = (distance + (Data_主属性.判断_当前目标.transform.position.y - transform.position.y) * 0.5f) / 速度_当前速度 * (Data_主属性.移动_重力 / 2) * Random.Range(0.9f, 1.1f);
                     if (Data_主属性.移动_Y移动 > 40)
                     {
                         Data_主属性.移动_Y移动 = 40;
