@@ -37,7 +37,7 @@ public class AI_惩戒鸟 : MonoBehaviour
         }
 
         Data_主属性.动画_当前动画 = "stand";
-        Data_主属性.Data_Arm.AddEventListener(EventObject.FRAME_EVENT, (type, obj) => 响应_事件响应(type, obj));
+        Data_主属性.Data_Arm.AddEventListener(EventObject.FRAME_EVENT, 响应_事件响应);
 
 
         FixedUpdate();
@@ -54,8 +54,8 @@ public class AI_惩戒鸟 : MonoBehaviour
     {
         if (Data_主属性.抗性_生命值 <= 0)
         {
-            GameObject OB = Instantiate(物体_死亡, transform.position,Quaternion.identity);
-            Destroy(OB, 1f);
+            GameObject 死亡物体 = Instantiate(物体_死亡, transform.position,Quaternion.identity);
+            Destroy(死亡物体, 1f);
 
             Destroy(gameObject);
         }
@@ -158,13 +158,13 @@ public class AI_惩戒鸟 : MonoBehaviour
         {
             Data_主属性.动画_播放动画 = Data_主属性.动画_当前动画;
 
-            int 几个 = 0;
+            int Index = 0;
             if (Data_主属性.动画_播放动画 == "walk")
             {
-                几个 = UnityEngine.Random.Range(0, 1);
+                Index = UnityEngine.Random.Range(0, 1);
             }
 
-            Data_主属性.Data_Arm.animation.FadeIn(Data_主属性.动画_播放动画 + 几个.ToString(), -1, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
+            Data_主属性.Data_Arm.animation.FadeIn(Data_主属性.动画_播放动画 + Index, -1, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
         }
 
         switch (Data_主属性.动画_播放动画)
@@ -414,25 +414,25 @@ public class AI_惩戒鸟 : MonoBehaviour
     }
     public void 事件响应_伤害(object[] A)
     {
-        GameObject OB = (GameObject)A[1];
+        GameObject 攻击者 = (GameObject)A[1];
         float 伤害 = (float)A[2];
 
-        if (OB != null)
+        if (攻击者 != null)
         {
-            Data_子弹主属性 子弹属性 = OB.GetComponent<Data_子弹主属性>();
+            Data_子弹主属性 子弹属性 = 攻击者.GetComponent<Data_子弹主属性>();
             if (子弹属性 != null)
             {
                 if (子弹属性.Data_主人 != null)
                 {
-                    OB = 子弹属性.Data_主人.gameObject;
+                    攻击者 = 子弹属性.Data_主人.gameObject;
                 }
             }
         }
 
-        if (伤害 > 0 && OB != null)
+        if (伤害 > 0 && 攻击者 != null)
         {
             Data_单位主属性 Data;
-            Data = OB.GetComponent<Data_单位主属性>();
+            Data = 攻击者.GetComponent<Data_单位主属性>();
 
             if (Data != null)
             {
