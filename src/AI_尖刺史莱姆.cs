@@ -188,12 +188,12 @@ public class AI_尖刺史莱姆 : MonoBehaviour
         if (Data_主属性.动画_当前动画 != Data_主属性.动画_播放动画)
         {
             Data_主属性.动画_播放动画 = Data_主属性.动画_当前动画;
-            int idd = 0;
+            int Index = 0;
             if (Data_主属性.动画_播放动画 == "walk")
             {
-                idd = UnityEngine.Random.Range(0, 1);
+                Index = UnityEngine.Random.Range(0, 1);
             }
-            Data_主属性.Data_Arm.animation.FadeIn(Data_主属性.动画_播放动画 + idd, -1, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
+            Data_主属性.Data_Arm.animation.FadeIn(Data_主属性.动画_播放动画 + Index, -1, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
         }
 
         switch (Data_主属性.动画_播放动画)
@@ -363,29 +363,29 @@ public class AI_尖刺史莱姆 : MonoBehaviour
 
                 for (int i = 0; i < 2; i++)
                 {
-                    Vector3 chong = new Vector3(-0.6f + i * 0.4f, 1.8f) * UnityEngine.Random.Range(0.8f, 1.2f);
-                    GameObject shezi = Instantiate(物体_子弹, transform.position + chong * Data_主属性.属性_尺寸, Quaternion.identity);
-                    Data_子弹主属性 子弹 = shezi.GetComponent<Data_子弹主属性>();
+                    Vector3 发射方向 = new Vector3(-0.6f + i * 0.4f, 1.8f) * UnityEngine.Random.Range(0.8f, 1.2f);
+                    GameObject 子弹物体 = Instantiate(物体_子弹, transform.position + 发射方向 * Data_主属性.属性_尺寸, Quaternion.identity);
+                    Data_子弹主属性 子弹 = 子弹物体.GetComponent<Data_子弹主属性>();
                     子弹.Data_主人 = Data_主属性;
                     子弹.判断_阵营 = Data_主属性.判断_阵营;
                     子弹.抗性_生命值上限 = 1;
                     子弹.抗性_生命值 = 1;
                     子弹.攻击_伤害 = Data_主属性.攻击_伤害 * 1.25f;
                     子弹.攻击_击退 = 2;
-                    子弹.移动_子弹移动 = chong * 6;
+                    子弹.移动_子弹移动 = 发射方向 * 6;
                 }
                 for (int i = 0; i < 2; i++)
                 {
-                    Vector3 chong = new Vector3(0.6f - i * 0.4f, 1.8f) * UnityEngine.Random.Range(0.8f, 1.2f);
-                    GameObject shezi = Instantiate(物体_子弹, transform.position + chong * Data_主属性.属性_尺寸, Quaternion.identity);
-                    Data_子弹主属性 子弹 = shezi.GetComponent<Data_子弹主属性>();
+                    Vector3 发射方向 = new Vector3(0.6f - i * 0.4f, 1.8f) * UnityEngine.Random.Range(0.8f, 1.2f);
+                    GameObject 子弹物体 = Instantiate(物体_子弹, transform.position + 发射方向 * Data_主属性.属性_尺寸, Quaternion.identity);
+                    Data_子弹主属性 子弹 = 子弹物体.GetComponent<Data_子弹主属性>();
                     子弹.Data_主人 = Data_主属性;
                     子弹.判断_阵营 = Data_主属性.判断_阵营;
                     子弹.抗性_生命值上限 = 1;
                     子弹.抗性_生命值 = 1;
                     子弹.攻击_伤害 = Data_主属性.攻击_伤害 * 1.25f;
                     子弹.攻击_击退 = 4;
-                    子弹.移动_子弹移动 = chong * 6;
+                    子弹.移动_子弹移动 = 发射方向 * 6;
                 }
                 break;
             case "ATTACK_END":
