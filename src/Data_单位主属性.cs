@@ -258,7 +258,7 @@ public class Data_单位主属性 : MonoBehaviour
 
         if (F实际伤害 > 0 && PlayerPrefs.GetInt("设置_显示伤害",1) == 1)
         {
-            Vector3 V3显示偏移 = new Vector3(Random.Range(-判断_身长, 判断_身长), Random.Range(-0, 判断_身高), 0);
+            Vector3 V3显示偏移 = new Vector3(Random.Range(-判断_身长, 判断_身长), Random.Range(0, 判断_身高), 0);
             if (判断_中心点判断)
             {
                 V3显示偏移 = new Vector3(Random.Range(-判断_身长, 判断_身长), Random.Range(-判断_身高, 判断_身高), 0);
