@@ -67,7 +67,7 @@ public class AI_克苏鲁之眼 : MonoBehaviour
             }
         }
         Data_主属性.动画_当前动画 = "stand";
-        Data_主属性.Data_Arm.AddEventListener(DragonBones.EventObject.FRAME_EVENT, 响应_事件响应);
+        Data_主属性.Data_Arm.AddEventListener(EventObject.FRAME_EVENT, 响应_事件响应);
         FixedUpdate();
         Data_主属性.状态_初始化 = true;
     }
