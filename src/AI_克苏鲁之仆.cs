@@ -87,7 +87,7 @@ public class AI_克苏鲁之仆 : MonoBehaviour
         if (Data_主属性.动画_当前动画 != Data_主属性.动画_播放动画)
         {
             Data_主属性.动画_播放动画 = Data_主属性.动画_当前动画;
-            Data_主属性.Data_Arm.animation.FadeIn(Data_主属性.动画_播放动画 + 0, -1, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
+            Data_主属性.Data_Arm.animation.FadeIn(Data_主属性.动画_播放动画 + "0", -1, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
         }
         if (Data_主属性.动画_播放动画 == "stand")
         {
