@@ -1,6 +1,6 @@
 // The prefabs Unity would load from the project's assets, built once in code and kept out of
 // the scene: the units, the spike, the afterimage, the effects and the damage number
-// (registered in Resources as TX_伤害文字). The art is placeholder armatures (design.md).
+// (registered in Resources as TX_伤害文字). The art is placeholder armatures.
 using System.Collections.Generic;
 using DragonBones;
 using UnityEngine;

@@ -1,6 +1,6 @@
 // Stand-in for Unity's object model (UnityEngine.Object, GameObject, Component, Behaviour,
 // MonoBehaviour): written from the scripts' calls, with the lifetime, prefab and message
-// rules of ../shared/design.md. Engine.cs runs the frames.
+// rules the scripts rely on. Engine.cs runs the frames.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The jobs J1 to J9 of design.md, played through the Sandbox's scene.</summary>
+    /// <summary>The sandbox's cards, toggles, buttons, spawner, damage, health bars and sound, played through the Sandbox's scene.</summary>
     public class SandboxTests
     {
         readonly Game game = new Game();
@@ -25,7 +25,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J1_OneCardIsPickedAtATimeAndGreyedAndPressingItAgainLetsGo()
+        public void OneCardIsPickedAtATimeAndGreyedAndPressingItAgainLetsGo()
         {
             game.Command("press 史莱姆");
             game.Command("press 尖刺史莱姆");
@@ -40,7 +40,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J2_SideAndHeadingTogglesStayExclusive()
+        public void SideAndHeadingTogglesStayExclusive()
         {
             game.Command("toggle 阵营2");
             game.Command("toggle 方向左");
@@ -51,7 +51,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J3_AClickPlacesThePickedUnitWithThePickedSideAndHeadingAndNothingWithoutACard()
+        public void AClickPlacesThePickedUnitWithThePickedSideAndHeadingAndNothingWithoutACard()
         {
             game.Command("click 960 216");
             Assert.Empty(Units());
@@ -66,7 +66,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J4_TheStartButtonSetsTheGameSpeedAndFlipsItsLabel()
+        public void TheStartButtonSetsTheGameSpeedAndFlipsItsLabel()
         {
             Assert.Contains("按钮: 暂  停", game.Command("start"));
             Assert.Equal(1, Manager_游戏管理器.GetManager.游戏属性_游戏速度);
@@ -75,7 +75,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J5_ResetLoadsTheSceneAgain()
+        public void ResetLoadsTheSceneAgain()
         {
             Place("史莱姆");
             game.Command("start");
@@ -88,7 +88,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J6_TheSpawnerSendsThreeSlimesOfSide2HeadingLeftOneASecond()
+        public void TheSpawnerSendsThreeSlimesOfSide2HeadingLeftOneASecond()
         {
             game.Command("run 2");
             Assert.Empty(Units());
@@ -102,7 +102,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J7_AHitShowsItsDamageInTheVictimsSideColourUnlessDamageNumbersAreOff()
+        public void AHitShowsItsDamageInTheVictimsSideColourUnlessDamageNumbersAreOff()
         {
             Data_单位主属性 unit = Place("史莱姆");
             输出.输出_伤害(unit.gameObject, null, 10, 0, Vector2.zero, 伤害_属性类型.物理, 伤害_弹药类型.近战);
@@ -123,7 +123,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J8_TheHealthBarShowsWhileHurtUnlessTurnedOffAndIsBlueForSide2()
+        public void TheHealthBarShowsWhileHurtUnlessTurnedOffAndIsBlueForSide2()
         {
             Data_单位主属性 unit = Place("史莱姆");
             Assert.DoesNotContain("血条", game.Screen());
@@ -147,7 +147,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J9_ASoundPlaysAtHalfTheSettingAndANinthCopyOfAClipIsDropped()
+        public void ASoundPlaysAtHalfTheSettingAndANinthCopyOfAClipIsDropped()
         {
             AudioClip clip = Prefabs.units[0].GetComponent<AI_史莱姆>().音效_攻击[0];
             PlayerPrefs.SetFloat("设置_音效", 0.4f);

@@ -9,7 +9,7 @@ using Object = UnityEngine.Object;
 
 namespace Tests
 {
-    /// <summary>The unit jobs J10 to J16 of design.md: each unit and an enemy placed in the Sandbox's scene.</summary>
+    /// <summary>Each unit's AI: the unit and an enemy placed in the Sandbox's scene.</summary>
     public class UnitTests
     {
         readonly Game game = new Game();
@@ -51,7 +51,7 @@ namespace Tests
         static bool Exists(string name) => Object.FindObjectsOfType<Transform>().Any(t => t.gameObject.name == name);
 
         [Fact]
-        public void J10_TheSlimeHopsAtItsEnemyHitsItAfterEachCooldownAndDiesWithItsEffectAndSound()
+        public void TheSlimeHopsAtItsEnemyHitsItAfterEachCooldownAndDiesWithItsEffectAndSound()
         {
             var (slime, enemy) = Fight("史莱姆", "史莱姆", 1);
             enemy.状态_无法移动 = true;
@@ -77,7 +77,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J11_TheSpikySlimeShootsFourSpikesThatHurtTheEnemyOrVanishOnTheGround()
+        public void TheSpikySlimeShootsFourSpikesThatHurtTheEnemyOrVanishOnTheGround()
         {
             var (slime, enemy) = Fight("尖刺史莱姆", "史莱姆", 1, ex: 960);
             enemy.状态_无法移动 = true;
@@ -103,7 +103,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J12_TheKingShedsSlimesAndShrinksCastsUnderAHighTargetDropsItsCrownAndDies()
+        public void TheKingShedsSlimesAndShrinksCastsUnderAHighTargetDropsItsCrownAndDies()
         {
             var (king, enemy) = Fight("史莱姆之王", "史莱姆", 1, ex: 1420, ey: 800);
             enemy.移动_重力影响 = false;
@@ -127,7 +127,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J13_TheEyeSummonsServantsDashesEnragesAtHalfAndLeavesAfterimagesBelowAQuarter()
+        public void TheEyeSummonsServantsDashesEnragesAtHalfAndLeavesAfterimagesBelowAQuarter()
         {
             var (eye, enemy) = Fight("克苏鲁之眼", "巨型陆龟", 1, uy: 700);
             enemy.抗性_生命值上限 = enemy.抗性_生命值 = 100000;
@@ -161,7 +161,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J14_TheServantFliesToTheNearestEnemyAndHurtsIt()
+        public void TheServantFliesToTheNearestEnemyAndHurtsIt()
         {
             var (servant, enemy) = Fight("克苏鲁之仆", "巨型陆龟", 1, uy: 700);
             enemy.状态_无法移动 = true;
@@ -171,7 +171,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J15_TheTortoiseShellsUpLeapsSlidesAndComesOutAndSoundsWhenHurt()
+        public void TheTortoiseShellsUpLeapsSlidesAndComesOutAndSoundsWhenHurt()
         {
             var (tortoise, enemy) = Fight("巨型陆龟", "史莱姆", 1, ex: 1500);
             enemy.状态_无法移动 = true;
@@ -191,7 +191,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J16_ThePunishingBirdPecksFromBehindAndStrikesWhoeverHurtItWithItsSpell()
+        public void ThePunishingBirdPecksFromBehindAndStrikesWhoeverHurtItWithItsSpell()
         {
             var (bird, enemy) = Fight("惩戒鸟", "史莱姆", 1, uy: 400);
             enemy.状态_无法移动 = true;
